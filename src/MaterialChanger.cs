@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Holds Inspector-set material pairs. Start and Restart both run ChangeMaterials on them.
+/// </summary>
+public class MaterialChanger : MonoBehaviour {
+    [System.Serializable]
+    public struct MaterialPair {
+        public Material oldMat;
+        public Material newMat;
+    }
+
+    public List<MaterialPair> materialPairs = new List<MaterialPair>();
+
+    protected void Start() {
+        this.ChangeMaterials();
+    }
+    public void Restart() {
+        this.ChangeMaterials();
+    }
+
+    public void ChangeMaterials() {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// NoRevive is the zero value, so a fresh field starts there.
+/// </summary>
+public enum ReviveState
+{
+	NoRevive,
+	Revive,
+	ReviveUsed
+}
