@@ -9,7 +9,6 @@ using UnityEngine;
 using Gamelogic.Grids;
 
 public enum Turn { Right, Left, Right120, Left120, NoTurn }
-public enum ReviveState { NoRevive, Revive, ReviveDone }
 
 // ========================================================
 #endregion
@@ -530,7 +529,7 @@ public class Character : MonoBehaviour
 						foxSounds.TaDam();
 
 						// The state only moves from NoRevive to Revive. A later checkpoint never
-						// changes ReviveDone back.
+						// changes ReviveUsed back.
 						if (reviveCount == ReviveState.NoRevive)
 						{
 							reviveCount = ReviveState.Revive;

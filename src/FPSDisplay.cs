@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using ZenFulcrum.EmbeddedBrowser;
 
 public class FPSDisplay : MonoBehaviour {
 	float deltaTime = 0.0f;
