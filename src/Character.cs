@@ -7,6 +7,7 @@ using System.Linq;
 using UnityEngine;
 
 using Gamelogic.Grids;
+using Gamelogic.Grids.Examples;
 
 public enum Turn { Right, Left, Right120, Left120, NoTurn }
 

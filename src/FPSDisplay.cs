@@ -13,5 +13,8 @@ public class FPSDisplay : MonoBehaviour {
 	}
 
 	void OnGUI() {
+		if (isEnabled) {
+			GUI.Label(new Rect(10, 10, 200, 20), string.Format("{0:0.0} ms ({1:0.} fps)", deltaTime * 1000.0f, 1.0f / deltaTime));
+		}
 	}
 }

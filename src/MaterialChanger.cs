@@ -21,5 +21,18 @@ public class MaterialChanger : MonoBehaviour {
     }
 
     public void ChangeMaterials() {
+        foreach (Renderer renderer in FindObjectsOfType<Renderer>()) {
+            Material[] materials = renderer.sharedMaterials;
+            for (int i = 0; i < materials.Length; i++) {
+                // Only the first matching pair applies, so pairs do not chain.
+                foreach (MaterialPair pair in this.materialPairs) {
+                    if (materials[i] == pair.oldMat) {
+                        materials[i] = pair.newMat;
+                        break;
+                    }
+                }
+            }
+            renderer.sharedMaterials = materials;
+        }
     }
 }

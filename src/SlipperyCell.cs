@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SlipperyCell : NormalCell {
+
+	public override void ResetMaterial(){
+		SetMaterial (GetHexCell ().slipperyMaterial);
+	}
+}

@@ -1,0 +1,10 @@
+// Stand-in for the Unity engine: Touch (one finger on the screen)
+namespace UnityEngine
+{
+    public struct Touch
+    {
+        public Vector2 position, deltaPosition;
+        public TouchPhase phase;
+        public int fingerId;
+    }
+}
