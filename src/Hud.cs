@@ -95,8 +95,8 @@ public class Hud : MonoBehaviour
 			// Despite the names, sec holds whole minutes and min holds seconds. For example, 75.25
 			// shows as "01:15:25".
 			var sec = Mathf.Floor(seconds / 60).ToString("00");
-			var min = (seconds % 60).ToString("00");
-			var  ms = ((seconds * 100.0f) % 100.0f).ToString("00");
+			var min = Mathf.Floor(seconds % 60).ToString("00");
+			var  ms = Mathf.Floor((seconds * 100.0f) % 100.0f).ToString("00");
 		
 			timerText.text = sec + ":" + min + ":" + ms;
 
