@@ -37,7 +37,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled { get { return isEnabled && go.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -47,6 +46,5 @@ namespace UnityEngine
         // Stops the coroutine whichever behaviour started it.
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 }

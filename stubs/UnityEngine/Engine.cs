@@ -419,24 +419,21 @@ namespace UnityEngine
         static void CheckTriggers()
         {
             var cols = new List<Collider>();
-            var box = new List<float[]>();   // min x, y, z, max x, y, z
+            var box = new List<Bounds>();
             foreach (GameObject go in objects)
                 if (go.IsLive)
                     foreach (Component c in go.components)
                         if (c is Collider col && col.enabled)
                         {
-                            Bounds b = col.bounds;
-                            Vector3 lo = b.min, hi = b.max;
                             cols.Add(col);
-                            box.Add(new[] { lo.x, lo.y, lo.z, hi.x, hi.y, hi.z });
+                            box.Add(col.bounds);
                         }
             var now = new HashSet<KeyValuePair<Collider, Collider>>();
             var entered = new List<KeyValuePair<Collider, Collider>>();
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                 {
-                    float[] a = box[i], b = box[j];
-                    if (a[0] > b[3] || b[0] > a[3] || a[1] > b[4] || b[1] > a[4] || a[2] > b[5] || b[2] > a[5]) continue;
+                    if (!box[i].Intersects(box[j])) continue;
                     if (cols[i].go == (object)cols[j].go) continue;
                     var pair = new KeyValuePair<Collider, Collider>(cols[i], cols[j]);
                     now.Add(pair);

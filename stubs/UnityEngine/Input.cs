@@ -39,10 +39,8 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
         public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouse && !mouseBefore; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !mouse && mouseBefore; }
 
         public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }

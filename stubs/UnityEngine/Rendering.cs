@@ -24,12 +24,11 @@ namespace UnityEngine
         public float GetFloat(string property) { float v; floats.TryGetValue(property, out v); return v; }
         public void SetColor(string property, Color value) { colors[property] = value; }
         public Color GetColor(string property) { Color c; colors.TryGetValue(property, out c); return c; }
-        public bool HasProperty(string property) { return floats.ContainsKey(property) || colors.ContainsKey(property); }
 
         // Renderer.material's rule: a copy that belongs to the renderer that asked.
         internal static Material InstanceFor(object renderer, Material m)
         {
-            if (m == null || m.owner == renderer) return m;
+            if (m == null || m.owner == (object)renderer) return m;
             Material copy = new Material(m);
             copy.name = m.name + " (Instance)";
             copy.owner = renderer;
@@ -141,7 +140,7 @@ namespace UnityEngine
             get
             {
                 if (sharedMesh == null) sharedMesh = new Mesh { owner = this };
-                else if (sharedMesh.owner != this) sharedMesh = sharedMesh.CopyFor(this);
+                else if (sharedMesh.owner != (object)this) sharedMesh = sharedMesh.CopyFor(this);
                 return sharedMesh;
             }
             set { sharedMesh = value; }

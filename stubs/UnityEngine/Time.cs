@@ -10,7 +10,6 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get { return 0.02f; } }
-        public static float unscaledDeltaTime { get { return (float)frameLength; } }
         public static float deltaTime { get { return inFixedStep ? fixedDeltaTime : (float)frameLength * timeScale; } }
         public static float time { get { return (float)(inFixedStep ? fixedNow : now); } }
         public static float realtimeSinceStartup { get { return (float)real; } }
