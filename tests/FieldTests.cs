@@ -194,10 +194,12 @@ public class FieldTests
     public void AMovingPlatformCarriesItsCellAndKillsAFoxThatStaysOnIt()
     {
         Load(3, "0 2 MovingCell NormalCell direction=1,0,0 speed=3 distance=3");
+        Vector3 start = Cell(0, 2).position;
         To(0, 2);
         play.Run("frames 5");
-        Assert.True(Cell(0, 2).position.x > 1.5f);
-        Assert.True(Play.Fox.transform.position.x > 1.5f);
+        Vector3 cell = Cell(0, 2).position, fox = Play.Fox.transform.position;
+        Assert.True((cell - start).magnitude > 1.5f);
+        Assert.True(new Vector2(fox.x - cell.x, fox.z - cell.z).magnitude < 0.6f);
         play.Run("frames 60");
         Assert.Equal(new FlatHexPoint(0, 2), Play.Fox.currentCellPoint);
         Assert.True(Shows("GameOverScreen [image]"));
