@@ -24,9 +24,15 @@ public class FinishScreen : MonoBehaviour
 	[SerializeField]
 	private Gameplay	gameplay;
 
+	// Starts the next level as the menu pays for it: premium skips the cost, else without a try left
+	// the player goes to the main menu.
 	public void Next()
 	{
-		LevelGameManager.GetInstance().LoadLevel(gameplay.levelID + 1);
+		LevelGameManager manager = LevelGameManager.GetInstance();
+		if (manager.GetSave().premium || manager.UpdateEnergy(-1f) != -1)
+			manager.LoadLevel(gameplay.levelID + 1);
+		else
+			manager.LoadMainMenu();
 	}
 
 	public void GoToMainMenu()

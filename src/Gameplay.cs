@@ -289,9 +289,18 @@ public class Gameplay : MonoBehaviour
 		this.hud.transform.parent.GetComponent<CanvasScaler>().matchWidthOrHeight = 0.0f;
 	}
 
+	private void Update()
+	{
+		// Escape is read once a frame, and not while paused.
+		if (!isGamePaused && Input.GetKeyDown(KeyCode.Escape) == true)
+		{
+			this.Pause();
+		}
+	}
+
 	private void FixedUpdate()
 	{
-		// While paused, levelTime stops and Escape is not read.
+		// While paused, levelTime stops.
 		if (isGamePaused)	
 			return;
 
@@ -343,11 +352,6 @@ public class Gameplay : MonoBehaviour
 				distanceToThirdSpline			= (thirdSpline.GetPositionOnSpline(closestPointOnThirdSpline) - character.transform.position).magnitude;
 			}
 
-		}
-
-		if (Input.GetKeyDown(KeyCode.Escape) == true)
-		{
-			this.Pause();
 		}
 	}
 

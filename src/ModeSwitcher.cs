@@ -53,6 +53,7 @@ public class ModeSwitcher : MonoBehaviour {
         if (save.levelsData[5].passed == 100)
         {
             save.isHardMode = !save.isHardMode;
+            LevelGameManager.GetInstance().SetSave(save, false);
             UpdateSign();
         }
 

@@ -48,12 +48,18 @@ public class TriggerShowHide : TriggerCell {
 	}
 	
 	/// <summary>
-	/// Hides the object again on reset, but the target cell's active state is left as it is.
+	/// Hides the object again on reset, and a press is undone: the target cell flips back.
 	/// </summary>
 	public override void ResetFeature(bool isInEditor){
 		ResetFeature ();
 		if (Object) {
 			Object.SetActive(false);
+		}
+		if (cellReached) {
+			if (targetCell) {
+				targetCell.active = !targetCell.active;
+			}
+			cellReached = false;
 		}
 	}
 	

@@ -216,7 +216,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void ATriggerRaisesItsTargetAndARestartPutsItBack()
+    public void ATriggerRaisesOrShowsItsTargetAndARestartPutsItBack()
     {
         Load(4, "0 1 TriggerHeightChange targetCell=0,3 heightDelta=1 moveTime=0.2");
         To(0, 2);
@@ -226,5 +226,15 @@ public class FieldTests
         Assert.Equal(new FlatHexPoint(0, 2), Play.Fox.currentCellPoint);
         play.Run("click Gameplay.Restart", "frames 1");
         Assert.Equal(0f, Cell(0, 3).position.y, 3);
+
+        // The button shows the hidden cell; after a restart it is hidden again and a press shows it once more.
+        Load(7, "0 2 TriggerShowHide targetCell=0,5", "0 5 NormalCell m_active=false", "0 7 FinishCell");
+        To(0, 3);
+        GameObject shown = Cell(0, 5).gameObject;
+        To(0, 7);
+        play.Run("click Gameplay.Restart", "frames 1");
+        Assert.False(shown.activeSelf);
+        To(0, 4);
+        To(0, 7);
     }
 }

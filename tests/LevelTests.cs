@@ -119,8 +119,8 @@ public class LevelTests
     public void EscapeAndFocusPauseWithPercentAndAttemptAndResumeGoesOn()
     {
         var play = new Play(Wall0, Run).Level(1);
-        // Gameplay reads Escape in FixedUpdate, which not every frame has; one of two frames does.
-        string paused = play.Run("frames 30", "key Escape", "frames 1", "key Escape", "frames 1", "show");
+        // Frame 31 runs no physics step (one frame in six), yet its Escape pauses.
+        string paused = play.Run("frames 30", "key Escape", "frames 1", "show");
         Assert.DoesNotContain("Hud/", paused);
         Assert.InRange(Number(paused, "Pause/Percent"), 1, 99);
         Assert.Contains("Pause/Record: New record!", paused);
@@ -160,7 +160,13 @@ public class LevelTests
 
         play.Run("click FinishScreen.Next", "frames 2");
         Assert.Equal(2, Play.Gameplay.levelID);
-        Assert.Equal(energy, Play.Save.energy);
+        Assert.Equal(energy - 1, Play.Save.energy, 2);
+
+        // With no try left Next goes to the main menu.
+        LevelGameManager.GetInstance().UpdateEnergy(-Play.Save.energy);
+        play.Run("frames 120", "click Hud.WinSplashTapped", "click Hud.WinSplashTapped", "click Hud.WinSplashTapped", "click FinishScreen.Next", "frames 2");
+        Assert.Null(Play.Gameplay);
+        Assert.NotNull(Object.FindObjectOfType<MainMenu>());
     }
 
     [Fact]

@@ -256,6 +256,12 @@ public class MenuTests
         Assert.Contains("ModeSwitcher/Message: Hard mode on", text);
         Assert.DoesNotContain("ModeSwitcher/Locked", text);
 
+        // With the energy full nothing else stores the save, yet the switch survives a relaunch.
+        Assert.Equal(LevelGameManager.kEnergyMaxByTime, Play.Save.energy);
+        text = play.Relaunch().Run("show");
+        Assert.True(Play.Save.isHardMode);
+        Assert.Contains("MainMenu/Options/ModeSwitcher/HardOn [image]", text);
+
         text = play.Run("click ModeSwitcher.ModeClicked", "show");
         Assert.False(Play.Save.isHardMode);
         Assert.Contains("MainMenu/Options/ModeSwitcher/HardOff [image]", text);
