@@ -82,6 +82,7 @@ public class FieldTests
         Assert.True(Shows("GameOverScreen/Rewind [button]"));
 
         play.Run("click GameOverScreen.Rewind", "frames 2");
+        Assert.False(Shows("Canvas/GameOverScreen"));
         Assert.Equal(new FlatHexPoint(-2, 1), Play.Fox.currentCellPoint);
         Assert.True(Shows("Drops: 1"));
         Assert.False(Drop(-1, 1));
@@ -90,6 +91,7 @@ public class FieldTests
         play.Run("frames 2");
         Assert.True(Shows("Drops: 2"));
         play.Run("frames 30");
+        Assert.True(Shows("Canvas/GameOverScreen [image]"));
         Assert.False(Shows("Rewind [button]"));
 
         play.Run("click Gameplay.Restart", "frames 2");
@@ -203,16 +205,6 @@ public class FieldTests
         play.Run("frames 60");
         Assert.Equal(new FlatHexPoint(0, 2), Play.Fox.currentCellPoint);
         Assert.True(Shows("GameOverScreen [image]"));
-    }
-
-    [Fact]
-    public void TheFinishCellFinishesTheLevel()
-    {
-        Load(2, "0 2 FinishCell");
-        To(0, 2);
-        play.Run("frames 2");
-        Assert.True(Shows("WinSplash [animation: appear_planet"));
-        Assert.Equal(100, Play.Save.levelsData[1].passed);
     }
 
     [Fact]

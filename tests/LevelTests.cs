@@ -74,24 +74,6 @@ public class LevelTests
     }
 
     [Fact]
-    public void RewindReturnsToTheCheckpointWithItsDropsOnce()
-    {
-        var play = new Play(Wall0, Line("BonusCell", "ReviveCell direction=0,1", "BonusCell", "NormalCell") + "path 0 0 0 6").Level(1);
-        Assert.Contains("GameOverScreen/Rewind [button]", play.Run("frames 120", "show"));
-
-        string back = play.Run("click GameOverScreen.Rewind", "frames 2", "show");
-        Assert.DoesNotContain("Canvas/GameOverScreen", back);
-        Assert.Contains("fox: cell (0, 2)", back);
-        Assert.Contains("Hud/Drops: 1", back);
-        // The drop after the checkpoint is there to take again.
-        Assert.Contains("Hud/Drops: 2", play.Run("frames 40", "show"));
-
-        string again = play.Run("frames 80", "show");
-        Assert.Contains("Canvas/GameOverScreen [image]", again);
-        Assert.DoesNotContain("Rewind", again);
-    }
-
-    [Fact]
     public void RestartFromThePausePutsEveryObjectBack()
     {
         var play = new Play(Wall0, Line("BonusCell", "NormalCell", "NormalCell", "NormalCell") + "path 0 0 0 4\n" +
