@@ -128,7 +128,6 @@ public class FieldTests
     {
         Load(24, "0 1 JumpCell", "0 2", "0 3", "0 5 JumpCell slowJump=true", "0 6", "0 7", "0 9 BoostCell", "0 10 JumpCell", "0 11", "0 12", "0 13",
             "0 15 ShiftGravityCell", "0 16", "0 18 MovingJumpCell", "0 19", "0 20", "18 8 NormalCell", "18 11 NormalCell");
-        Play.Fox.jumpShiftLength = 2;
         // Three cells a jump; one more after a boost; a shift jump goes jumpShiftLength.
         To(0, 1);
         To(0, 4);

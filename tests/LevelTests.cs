@@ -232,24 +232,28 @@ public class LevelTests
         Assert.DoesNotContain("label:", play.Level(2).Run("frames 120", "show"));
     }
 
-    // The map format can't set a list, so the changer is added once the level is loaded.
     [Fact]
-    public void MaterialChangerSwapsTheCellsMaterialAlsoAfterARestart()
+    public void LevelEffectsPlacedFromTheMapWorkAndRestart()
     {
-        var play = new Play(Wall0, Run).Level(1);
-        play.Run("frames 1");
+        var play = new Play(Wall0, Run + "\nobject Night 0 0 MaterialChanger materialPairs=normal>night\n" +
+            "object Sky 0 0 MaterialColorSwitcher material=night startColor=0,0,0,1 endColor=1,0.5,1,1 switchTime=1\n" +
+            "object Haze 0 3 Mirage targetCells=0,3;0,4 FadeTime=0.5 FadeTimeOffset=0.1").Level(1);
         Renderer[] cells = { GameObject.Find("Cell 0,1").GetComponent<Renderer>(), GameObject.Find("Cell 0,2").GetComponent<Renderer>() };
+        Renderer[] haze = { GameObject.Find("Cell 0,3").GetComponent<Renderer>(), GameObject.Find("Cell 0,4").GetComponent<Renderer>() };
         Renderer fox = Play.Fox.GetComponentInChildren<Renderer>();
-        Material normal = cells[0].sharedMaterial, foxMaterial = fox.sharedMaterial;
-        var night = new Material { name = "night" };
-        var changer = new GameObject("Night").AddComponent<MaterialChanger>();
-        changer.materialPairs.Add(new MaterialChanger.MaterialPair { oldMat = normal, newMat = night });
-
-        play.Run("frames 1");
-        Assert.All(cells, c => Assert.Same(night, c.sharedMaterial));
+        Material foxMaterial = fox.sharedMaterial;
+        play.Run("frames 30");
+        Material night = cells[0].sharedMaterial;
+        Assert.Equal("night", night.name);
+        Assert.Same(night, cells[1].sharedMaterial);
         Assert.Same(foxMaterial, fox.sharedMaterial);
+        // Half of the colour switch; the mirage fades from 1 after 0.1 s to 0 after 0.6 s.
+        Assert.Equal(0.25f, night.color.g, 2);
+        Assert.All(haze, c => Assert.InRange(c.sharedMaterial.GetFloat("_Transparency"), 0.15f, 0.25f));
 
         play.Run("click Gameplay.Restart", "frames 1");
         Assert.All(cells, c => Assert.Same(night, c.sharedMaterial));
+        Assert.InRange(night.color.g, 0f, 0.02f);
+        Assert.All(haze, c => Assert.Equal(1f, c.sharedMaterial.GetFloat("_Transparency")));
     }
 }

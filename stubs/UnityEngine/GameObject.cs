@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: GameObject (components, activity, hierarchy queries).
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -71,6 +72,12 @@ namespace UnityEngine
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
             var c = (Component)Activator.CreateInstance(type, true);
+            // As Unity's serializer does, a null serialized List field gets an empty list.
+            for (Type t = type; t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null
+                        && (f.IsPublic || f.IsDefined(typeof(SerializeField))))
+                        f.SetValue(c, Activator.CreateInstance(f.FieldType));
             c.go = this;
             components.Add(c);
             Engine.Refresh(c);
