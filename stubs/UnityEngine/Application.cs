@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Application
     {
         public static bool isEditor { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static int targetFrameRate { get; set; } = -1;
 
         // The env var GAME_DATA_DIR, else "save" under the current directory; it exists, as on a device.

@@ -3,8 +3,7 @@ namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        public float pitch = 1, volume = 1;
-        public bool loop;
+        public float pitch = 1;
         bool playing;
 
         public bool isPlaying { get { return playing; } }

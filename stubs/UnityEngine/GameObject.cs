@@ -12,8 +12,6 @@ namespace UnityEngine
 
         public Transform transform { get; internal set; }
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -27,8 +25,6 @@ namespace UnityEngine
         {
             foreach (Type t in components) AddComponent(t);
         }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return active; } }
 

@@ -29,10 +29,6 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
-        public static Object Instantiate(Object original) { return Engine.Clone(original, false, new Vector3(), Quaternion.identity); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, true, position, rotation); }
-
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, false, new Vector3(), Quaternion.identity); }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Engine.Clone(original, true, position, rotation); }

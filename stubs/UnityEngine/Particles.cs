@@ -20,9 +20,5 @@ namespace UnityEngine
         }
 
         public void Pause() { halted = true; }
-
-        public void Stop() { halted = true; }
-
-        public void Clear() { if (halted) played = false; }
     }
 }

@@ -11,9 +11,6 @@ namespace UnityEngine
         public float xMax { get { return x + width; } }
         public float yMin { get { return y; } }
         public float yMax { get { return y + height; } }
-        public Vector2 position { get { return new Vector2(x, y); } }
-        public Vector2 size { get { return new Vector2(width, height); } }
-        public Vector2 center { get { return new Vector2(x + width / 2, y + height / 2); } }
 
     }
 

@@ -21,7 +21,6 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
         public void SetFloat(string property, float value) { floats[property] = value; }
-        public float GetFloat(string property) { float v; floats.TryGetValue(property, out v); return v; }
         public void SetColor(string property, Color value) { colors[property] = value; }
         public Color GetColor(string property) { Color c; colors.TryGetValue(property, out c); return c; }
 
@@ -81,8 +80,6 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public float time = 5;
-
         public void Clear() { }
     }
 
@@ -101,7 +98,6 @@ namespace UnityEngine
         // One submesh only.
         public int[] GetTriangles(int submesh) { return triangles; }
         public void SetTriangles(int[] triangles, int submesh) { this.triangles = triangles; }
-        public void SetTriangles(List<int> triangles, int submesh) { tris = triangles.ToArray(); }
         public void SetVertices(List<Vector3> inVertices) { verts = inVertices.ToArray(); }
         public void SetUVs(int channel, List<Vector2> inUVs) { if (channel == 0) uvs = inUVs.ToArray(); }
 
@@ -149,8 +145,7 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity = 1, shadowStrength = 1, range = 10;
-        public Color color = Color.white;
+        public float intensity = 1, shadowStrength = 1;
     }
 
     public class Sprite : Object { }
