@@ -21,6 +21,7 @@ namespace UnityEngine
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
         public void SetFloat(string property, float value) { floats[property] = value; }
+        public float GetFloat(string property) { float v; floats.TryGetValue(property, out v); return v; }
         public void SetColor(string property, Color value) { colors[property] = value; }
         public Color GetColor(string property) { Color c; colors.TryGetValue(property, out c); return c; }
 
