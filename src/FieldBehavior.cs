@@ -164,7 +164,7 @@ public class FieldBehavior : CustomMapBuilder {
 		foreach (var mc in movingCellsList) {
 			var cellPos = mc.transform.localPosition;
 			cellPos.y = 0;
-			var delta = pos - jumpDirection * 1f - mc.RealMovingDirection*timing - cellPos - localAdditionalSpeed * timing;
+			var delta = pos - jumpDirection * 1f - mc.RealMovingDirection*timing - cellPos + localAdditionalSpeed * timing;
 			delta.y = 0;
 			// Moving cells that have a MovingJumpCell in their parents can never be chosen.
 			if (delta.magnitude < minDist  && mc.GetComponentsInParent<MovingJumpCell>().Length == 0) {	

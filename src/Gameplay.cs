@@ -395,6 +395,7 @@ public class Gameplay : MonoBehaviour
 				{
 					int bestDrops = save.levelsData[levelID].drops;
 					finishScreen.dropsBest.text = bestDrops.ToString() + " " + best;
+					finishScreen.dropsBest.gameObject.SetActive(true);
 				}
 				else
 				{

@@ -32,7 +32,7 @@ public static class GooglePlayConst
 	/// </summary>
 	public const string leaderboard_mysterious_forestteardrops = "CgkI5P3rx7APEAIQNg";
 
-	public const string leaderboard_secret_cavetime = "CgkU2L2ts9BSKHPNFq";
+	public const string leaderboard_secret_cavetime = "CgkI5P3rx7APEAIQPw";
 
 	public const string leaderboard_sea_breezetime = "CgkI5P3rx7APEAIQQA";
 
@@ -120,7 +120,7 @@ public static class GooglePlayConst
 
 	public const string achievement_the_businessmans_planet = "CgkI5P3rx7APEAIQJQ";
 
-	public const string leaderboard_secret_caveteardrops = "CgpC7M2lo1KOJCDGAO";
+	public const string leaderboard_secret_caveteardrops = "CgkI5P3rx7APEAIQNA";
 
 	public const string achievement_the_lamplighter = "CgkI5P3rx7APEAIQHw";
 

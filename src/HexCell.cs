@@ -218,11 +218,11 @@ public class HexCell : MonoBehaviour {
 
 	/// <summary>
 	/// Steps the level by at most speed times deltaTime each frame until the remaining delta
-	/// reaches 0, at which point the sign changes and the loop ends.
+	/// reaches 0.
 	/// </summary>
 	IEnumerator MoveUpCoroutine(MovingStruct input) {
 		float check = input.delta;
-		while(Mathf.Sign(input.delta) == Mathf.Sign(check)) {
+		while(input.delta != 0f && Mathf.Sign(input.delta) == Mathf.Sign(check)) {
 			var delta = Mathf.Sign(input.delta) * Mathf.Min(
 				Mathf.Abs(input.delta),
 				Mathf.Abs(input.speed * Time.deltaTime)

@@ -53,10 +53,10 @@ public class LightFire : MonoBehaviour {
 
         while (time < period)
         {
+            time += Time.deltaTime;
+
             foreach (Light light in pointLight)
             {
-                time += Time.deltaTime;
-
                 // Eases from 0 at time 0 to 1 at time == period; half the period gives 0.5.
                 float sinFactor = (Mathf.Sin (time / period * Mathf.PI - Mathf.PI / 2.0f) + 1.0f) * 0.5f; //[0.0; 1.0]
 

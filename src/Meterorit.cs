@@ -68,7 +68,7 @@ public class Meterorit : MonoBehaviour {
 
         } else if(time > FlightTime + EmissionTime && time<FlightTime + ActionTime+ EmissionTime)
         {
-            crater.transform.localScale = new Vector3(craterLocalScale.x, craterLocalScale.y, craterLocalScale.z*(0.2f+(time - FlightTime - EmissionTime)/ActionTime));
+            crater.transform.localScale = new Vector3(craterLocalScale.x, craterLocalScale.y, craterLocalScale.z*(0.2f+0.8f*(time - FlightTime - EmissionTime)/ActionTime));
         }
     }
 }

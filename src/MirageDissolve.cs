@@ -112,6 +112,7 @@ public class MirageDissolve : MonoBehaviour
         {
             StopCoroutine(updateCoroutine);
         }
+        Destroy(mesh);
     }
 
     public void StartDissolve()

@@ -81,6 +81,8 @@ public class ParticleTrailEmitter : MonoBehaviour
     {
         // The old loop is stopped first so that Start does not leave two emit coroutines running.
         StopCoroutine(emitCoroutine);
+        foreach (var particle in particlesList)
+            particle.Destroy();
         particlesList.Clear();
         isCharacterMode = false;
         Start();
@@ -127,7 +129,7 @@ public class ParticleTrailEmitter : MonoBehaviour
         // 0.5 * 2 = 1.5 after two seconds.
         var radiusT = radius + normalVelocity * localTimer;
 
-        var zCoord = localTimer * velocityZ + Random.Range(-1, 1) * fluctuationZ;
+        var zCoord = localTimer * velocityZ + Random.Range(-1f, 1f) * fluctuationZ;
 
         var xCoord = radiusT * Mathf.Sin(-localTimer * angularVelocity) + Mathf.Sin((localTimer + Time.realtimeSinceStartup) * fluctuationXYPeriod) * fluctuationXYAmplitunde * zCoord;
         var yCoord = radiusT * Mathf.Cos(-localTimer * angularVelocity) + Mathf.Cos((localTimer + Time.realtimeSinceStartup) * fluctuationXYPeriod) * fluctuationXYAmplitunde * zCoord;

@@ -192,7 +192,7 @@ public class FieldTests
     }
 
     [Fact]
-    public void AMovingPlatformCarriesItsCellAndKillsAFoxThatStaysOnIt()
+    public void AMovingPlatformCarriesItsCellKillsAFoxThatStaysOnItAndAJumpFromItLandsOnAnother()
     {
         Load(3, "0 2 MovingCell NormalCell direction=1,0,0 speed=3 distance=3");
         Vector3 start = Cell(0, 2).position;
@@ -204,6 +204,12 @@ public class FieldTests
         play.Run("frames 60");
         Assert.Equal(new FlatHexPoint(0, 2), Play.Fox.currentCellPoint);
         Assert.True(Shows("GameOverScreen [image]"));
+
+        // A moving jump from a fast platform lands on the slow one that lies where the flight ends.
+        Load(1, "0 2 MovingJumpCell MovingCell speed=2 distance=20", "3 3 MovingCell NormalCell speed=0.3", "3 4 NormalCell", "0 5 HoleCell",
+            "18 8 NormalCell", "18 11 NormalCell");
+        To(0, 2);
+        To(3, 3);
     }
 
     [Fact]
@@ -214,6 +220,7 @@ public class FieldTests
         play.Run("frames 40");
         // Raised a whole level, the cell ahead is too high.
         Assert.Equal(0.7f, Cell(0, 3).position.y, 3);
+        Assert.True((bool)Host.GetField(Host.GetField(Cell(0, 1).GetComponent<TriggerHeightChange>(), "coroutine"), "done"));
         Assert.Equal(new FlatHexPoint(0, 2), Play.Fox.currentCellPoint);
         play.Run("click Gameplay.Restart", "frames 1");
         Assert.Equal(0f, Cell(0, 3).position.y, 3);

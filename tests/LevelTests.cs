@@ -237,7 +237,17 @@ public class LevelTests
     {
         var play = new Play(Wall0, Run + "\nobject Night 0 0 MaterialChanger materialPairs=normal>night\n" +
             "object Sky 0 0 MaterialColorSwitcher material=night startColor=0,0,0,1 endColor=1,0.5,1,1 switchTime=1\n" +
-            "object Haze 0 3 Mirage targetCells=0,3;0,4 FadeTime=0.5 FadeTimeOffset=0.1").Level(1);
+            "object Haze 0 3 Mirage targetCells=0,3;0,4 FadeTime=0.5 FadeTimeOffset=0.1\nobject Rock 0 0\nobject Crater 0 4\nobject Burst 0 4 ParticleSystem\n" +
+            "object Meteor 0 4 Meterorit targetCell=0,4 meteor=Rock crater=Crater Ps=Burst FlightTime=0.1 EmissionTime=0.1 ActionTime=0.2").Level(1);
+        // Two flames under one fire, which a map cannot nest.
+        var fire = new GameObject("Fire");
+        Light[] flames = { new GameObject("Flame").AddComponent<Light>(), new GameObject("Flame").AddComponent<Light>() };
+        foreach (Light flame in flames)
+        {
+            flame.intensity = 2;
+            flame.transform.parent = fire.transform;
+        }
+        fire.AddComponent<LightFire>();
         Renderer[] cells = { GameObject.Find("Cell 0,1").GetComponent<Renderer>(), GameObject.Find("Cell 0,2").GetComponent<Renderer>() };
         Renderer[] haze = { GameObject.Find("Cell 0,3").GetComponent<Renderer>(), GameObject.Find("Cell 0,4").GetComponent<Renderer>() };
         Renderer fox = Play.Fox.GetComponentInChildren<Renderer>();
@@ -250,10 +260,15 @@ public class LevelTests
         // Half of the colour switch; the mirage fades from 1 after 0.1 s to 0 after 0.6 s.
         Assert.Equal(0.25f, night.color.g, 2);
         Assert.All(haze, c => Assert.InRange(c.sharedMaterial.GetFloat("_Transparency"), 0.15f, 0.25f));
+        // Half of the fire's fade-in; the crater has grown to nearly its full depth of 100.
+        Assert.All(flames, f => Assert.InRange(f.intensity, 0.85f, 1.15f));
+        Transform crater = GameObject.Find("Crater").transform;
+        Assert.InRange(crater.localScale.z, 90f, 100f);
 
         play.Run("click Gameplay.Restart", "frames 1");
         Assert.All(cells, c => Assert.Same(night, c.sharedMaterial));
         Assert.InRange(night.color.g, 0f, 0.02f);
         Assert.All(haze, c => Assert.Equal(1f, c.sharedMaterial.GetFloat("_Transparency")));
+        Assert.Equal(0f, crater.localScale.z);
     }
 }
