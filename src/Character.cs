@@ -185,9 +185,8 @@ public class Character : MonoBehaviour
 		
 		UpdateDistancesToNextCell();
 		
-		// 57.29578 converts radians to degrees. The 180° added matches the model's backward
-		// facing.
-		float angle = 180f + 57.29578f * Mathf.Atan2 (movingDirectionVector.x, movingDirectionVector.z);
+		// The 180° added matches the model's backward facing.
+		float angle = 180f + Mathf.Rad2Deg * Mathf.Atan2 (movingDirectionVector.x, movingDirectionVector.z);
 		gameplay.playerCamera.ResetArmYaw(angle);
 		isShifJump = false;
 	}
@@ -254,7 +253,7 @@ public class Character : MonoBehaviour
 
         UpdateDistancesToNextCell();
 
-        float angle = 180f + 57.29578f * Mathf.Atan2(movingDirectionVector.x, movingDirectionVector.z);
+        float angle = 180f + Mathf.Rad2Deg * Mathf.Atan2(movingDirectionVector.x, movingDirectionVector.z);
         gameplay.playerCamera.ResetArmYaw(angle);
         isShifJump = false;
     }

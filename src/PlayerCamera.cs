@@ -65,8 +65,8 @@ public class PlayerCamera : MonoBehaviour
             rotation = gameplay.thirdSpline.GetOrientationOnSpline(gameplay.closestPointOnThirdSpline);
        
         float angleYTargetSpline = 180.0f + rotation.eulerAngles.y;
-        // 57.29578 converts radians to degrees; the 180 offset matches the arm's yaw convention.
-        float charDirectionTargetSpline = 180.0f + 57.29578f * Mathf.Atan2(thePlayer.movingDirectionVector.x, thePlayer.movingDirectionVector.z);
+        // The 180 offset matches the arm's yaw convention.
+        float charDirectionTargetSpline = 180.0f + Mathf.Rad2Deg * Mathf.Atan2(thePlayer.movingDirectionVector.x, thePlayer.movingDirectionVector.z);
         float angleYTarget = angleYTargetSpline;
 
 
@@ -97,9 +97,9 @@ public class PlayerCamera : MonoBehaviour
 		Vector3 newCamPos = thePlayer.transform.position;
 		// Spherical offset from pitch and yaw: with length 7.5 and pitch 40, the camera sits about
 		// 4.8 above the player and 5.7 out horizontally.
-		newCamPos.x += armLength * Mathf.Cos((Mathf.PI / 180.0f) * armPitch) * Mathf.Sin((Mathf.PI / 180.0f) * armYaw);
-		newCamPos.y += armLength * Mathf.Sin((Mathf.PI / 180.0f) * armPitch); 
-		newCamPos.z += armLength * Mathf.Cos((Mathf.PI / 180.0f) * armPitch) * Mathf.Cos((Mathf.PI / 180.0f) * armYaw);
+		newCamPos.x += armLength * Mathf.Cos(Mathf.Deg2Rad * armPitch) * Mathf.Sin(Mathf.Deg2Rad * armYaw);
+		newCamPos.y += armLength * Mathf.Sin(Mathf.Deg2Rad * armPitch); 
+		newCamPos.z += armLength * Mathf.Cos(Mathf.Deg2Rad * armPitch) * Mathf.Cos(Mathf.Deg2Rad * armYaw);
 
         // Camera yaw to look at our character
         // Not subject to spring physics - ok for the camera to jump
