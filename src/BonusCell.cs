@@ -39,7 +39,7 @@ public class BonusCell : NormalCell {
 
 		if (!bonusObj) {
 			if(GetHexCell ().bonusPrefab != null){
-				GameObject newBonusObj = (GameObject) Instantiate(GetHexCell().bonusPrefab);
+				GameObject newBonusObj = Instantiate(GetHexCell().bonusPrefab);
 				newBonusObj.name = "Bonus";
 				newBonusObj.transform.parent = transform;
 				newBonusObj.transform.localPosition = new Vector3(0f, 0.7f, 0f);

@@ -38,7 +38,7 @@ public class BoostCell : NormalCell {
 
 		if (!boostObj) {
 			if(GetHexCell ().boostPrefab != null){
-				GameObject newBoostObj = (GameObject) Instantiate(GetHexCell().boostPrefab);
+				GameObject newBoostObj = Instantiate(GetHexCell().boostPrefab);
 				newBoostObj.name = "Boost";
 				newBoostObj.transform.parent = transform;
 				newBoostObj.transform.localPosition = new Vector3(0f, 0f, 0f);

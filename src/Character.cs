@@ -7,7 +7,6 @@ using System.Linq;
 using UnityEngine;
 
 using Gamelogic.Grids;
-using Gamelogic.Grids.Examples;
 
 public enum Turn { Right, Left, Right120, Left120, NoTurn }
 
@@ -670,7 +669,7 @@ public class Character : MonoBehaviour
 			if (isInMovementJump)
 				jumpToPoint = nextCellPoint;
 
-			var jumpTarget = (Block)gameplay.field.Grid[jumpToPoint];
+			var jumpTarget = gameplay.field.Grid[jumpToPoint];
 			var jumpHexTarget = jumpTarget.gameObject.GetComponent<HexCell>();
 			// This is the jump progress from 0 to 1, measured after leaving the edge of the start
 			// cell.
@@ -788,7 +787,7 @@ public class Character : MonoBehaviour
 	{
 		if 	(gameplay.field.Grid.Contains(cellPoint))
 		{
-			var block = (Block)gameplay.field.Grid[cellPoint];
+			var block = gameplay.field.Grid[cellPoint];
 			if (block == null)
 				return false;
 			var hexCell = block.gameObject.GetComponent<HexCell>();
@@ -811,7 +810,7 @@ public class Character : MonoBehaviour
 
 	private void DebugPoint(Vector3 position)
 	{
-		var block = (Block)gameplay.field.Grid[currentCellPoint];
+		var block = gameplay.field.Grid[currentCellPoint];
 		var hexCell = block.gameObject.GetComponent<HexCell>();
 		var point = Instantiate(hexCell.bonusPrefab);
 		point.name = "Test";

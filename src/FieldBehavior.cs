@@ -183,7 +183,7 @@ public class FieldBehavior : CustomMapBuilder {
 	{
 		get
 		{
-			var block = (Block)Grid[point]; 
+			var block = Grid[point];
 
 			var cell = block.gameObject.GetComponent<HexCell>();
 

@@ -25,7 +25,7 @@ public class InGameBackground : MonoBehaviour {
 			stars = new List<GameObject>();
 			stars.Add (star);
 			for (int i = 0; i < amount - 1; i++) {
-				var cStar = Instantiate(star) as GameObject;
+				var cStar = Instantiate(star);
 				cStar.transform.SetParent(star.transform.parent);
 				stars.Add(cStar);
 			}

@@ -22,7 +22,7 @@ public class SlowCell : NormalCell {
 
 		if (!slowObj) {
 			if(GetHexCell ().slowPrefab != null){
-				GameObject newSlowObj = (GameObject) Instantiate(GetHexCell().slowPrefab);
+				GameObject newSlowObj = Instantiate(GetHexCell().slowPrefab);
 				newSlowObj.name = "Slow";
 				newSlowObj.transform.parent = transform;
 				Vector3 rotatorVector = new Vector3(-90f, 0f, 0f);

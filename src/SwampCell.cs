@@ -8,7 +8,7 @@ public class SwampCell : NormalCell {
 
 		if (!myPSObj) {
 			if(GetHexCell ().quickSandPrefab != null){
-				GameObject newPS = (GameObject) Instantiate(GetHexCell().quickSandPrefab);
+				GameObject newPS = Instantiate(GetHexCell().quickSandPrefab);
 				newPS.name = "quickSand";
 				newPS.transform.parent = transform;
 				newPS.transform.localPosition = new Vector3(0f, 0.832f, 0f);

@@ -32,7 +32,7 @@ public class TeleportCell : NormalCell {
 		
 		if (!teleportObj) {
 			if(GetHexCell ().teleportPrefab != null){
-				GameObject newteleportObj = (GameObject) Instantiate(GetHexCell().teleportPrefab);
+				GameObject newteleportObj = Instantiate(GetHexCell().teleportPrefab);
 				newteleportObj.name = "teleport";
 				newteleportObj.transform.parent = transform;
 				newteleportObj.transform.localPosition = new Vector3(0f, 0.45f, 0f);

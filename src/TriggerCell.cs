@@ -23,7 +23,7 @@ public class TriggerCell : NormalCell {
 		
 		if (!buttonObj) {
 			if(GetHexCell ().buttonPrefab != null){
-				GameObject newButton = (GameObject) Instantiate(GetHexCell().buttonPrefab);
+				GameObject newButton = Instantiate(GetHexCell().buttonPrefab);
 				newButton.name = "Button";
 				newButton.transform.parent = transform;
 				newButton.transform.localPosition = new Vector3(0f, 0.43f, 0f);
