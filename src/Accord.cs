@@ -17,22 +17,22 @@ public class Accord: MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        bool Cek_prosses = false;
+        bool destroyOwnObject = false;
 
         string activeSceneName = SceneManager.GetActiveScene().name;
         switch (activeSceneName)
         {
             case "EmptyStart":
             case "LoadingScene":
-                Cek_prosses = false;
+                destroyOwnObject = false;
                 break;
             default:
-                Cek_prosses = true;
+                destroyOwnObject = true;
                 break;
         }
 
         // Checked every frame, so removal happens on the first frame of any other scene.
-        if (Cek_prosses)
+        if (destroyOwnObject)
         {
             Destroy(this.gameObject);
         }

@@ -5,11 +5,11 @@ public class BatchOnBuild : MonoBehaviour
  
   public void Start ()
   {
-    MeshBatcher[] holderes = FindObjectsOfType(typeof(MeshBatcher)) as MeshBatcher[];
-    foreach(MeshBatcher holder in holderes) {
+    MeshBatcher[] batchers = FindObjectsOfType(typeof(MeshBatcher)) as MeshBatcher[];
+    foreach(MeshBatcher batcher in batchers) {
       // Only batchers not set to batch on start are combined here.
-      if(!holder.batchOnStart)
-        holder.Batch();
+      if(!batcher.batchOnStart)
+        batcher.Batch();
     }
   }
 }

@@ -384,13 +384,13 @@ public class Character : MonoBehaviour
 					var movingJumpEndCell = movingJumpCell.MoveBy(currentDirection * jumpLength);
 					jumpDirectionVector = gameplay.field.Grid[movingJumpCell].transform.localPosition - gameplay .field.Grid[movingJumpEndCell].transform.localPosition;
 	                jumpDirectionVector.y = 0;
-					Vector3 jumpDirectionWoDistWithoutNormalized = jumpDirectionVector;
-					jumpDirectionWoDistWithoutNormalized.Normalize();
+					Vector3 jumpDirectionWoDistance = jumpDirectionVector;
+					jumpDirectionWoDistance.Normalize();
 					// The vector is shortened by one hex radius, because the jump starts at the
 					// edge of the current cell rather than at its centre.
-					jumpDirectionVector = jumpDirectionVector - jumpDirectionWoDistWithoutNormalized * FieldBehavior.HexagonRadius;
+					jumpDirectionVector = jumpDirectionVector - jumpDirectionWoDistance * FieldBehavior.HexagonRadius;
 
-                    Vector3 startPos =  gameplay.field.Grid[jumpStartPoint].transform.localPosition - jumpDirectionWoDistWithoutNormalized * FieldBehavior.HexagonRadius;
+                    Vector3 startPos =  gameplay.field.Grid[jumpStartPoint].transform.localPosition - jumpDirectionWoDistance * FieldBehavior.HexagonRadius;
                     Vector3 movingDirectionWoDistance = new Vector3(0, 0, 0);
                     if (currentCell.HasFeature<MovingCell>())
                         movingDirectionWoDistance = currentCell.GetComponent<MovingCell>().RealMovingDirection;

@@ -183,10 +183,10 @@ public class Gameplay : MonoBehaviour
 			moverVec.Restart();
 		}
 
-		var teleports = GameObject.FindObjectsOfType<TutorialCollider>();
-		foreach (var teleport in teleports)
+		var tutorialColliders = GameObject.FindObjectsOfType<TutorialCollider>();
+		foreach (var tutorialCollider in tutorialColliders)
 		{
-			teleport.Restart();
+			tutorialCollider.Restart();
 		}
 
 		var meteorits = GameObject.FindObjectsOfType<Meterorit>();
@@ -207,14 +207,14 @@ public class Gameplay : MonoBehaviour
 			mirageDissolve.Restart();
 		}
 
-		var elevators = GameObject.FindObjectsOfType<DropDown>();
-		foreach (var elevator in elevators)
+		var drops = GameObject.FindObjectsOfType<DropDown>();
+		foreach (var drop in drops)
 		{
-			elevator.Restart();
+			drop.Restart();
 		}
 
-		var startPoss = GameObject.FindObjectsOfType<StartPS>();
-		foreach (var startPS in startPoss)
+		var startPSs = GameObject.FindObjectsOfType<StartPS>();
+		foreach (var startPS in startPSs)
 		{
 			startPS.Restart();
 		}

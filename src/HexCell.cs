@@ -135,31 +135,31 @@ public class HexCell : MonoBehaviour {
 	}
 
 	public void Revive(bool isInEditor = false) {
-		var required = 
+		var features = 
 			GetComponents<global::CellFeature>();
-		foreach(var feature in required) {
+		foreach(var feature in features) {
 			feature.Revive(isInEditor);
 		}
 	}
 	
 	public void Snapshot(bool isInEditor = false) {
-		var required = 
+		var features = 
 			GetComponents<global::CellFeature>();
-		foreach(var feature in required) {
+		foreach(var feature in features) {
 			feature.Snapshot(isInEditor);
 		}
 	}
 
 	public void ResetFeatures(bool isInEditor = false) {
-		var required = 
+		var features = 
 			GetComponents<global::CellFeature>();
-		foreach(var feature in required) {
+		foreach(var feature in features) {
 			feature.ResetFeature(isInEditor);
 		}
 		// Only a feature whose importance is above every earlier one applies its material, so the
 		// most important feature's material is applied last.
 		int importance = -1;
-		foreach(var feature in required) {
+		foreach(var feature in features) {
 			if(feature.importance > importance) {
 				feature.ResetMaterial();
 				importance = feature.importance;

@@ -92,13 +92,12 @@ public class Hud : MonoBehaviour
 
 		if (gameplay.levelID != 0)
 		{
-			// Despite the names, sec holds whole minutes and min holds seconds. For example, 75.25
-			// shows as "01:15:25".
-			var sec = Mathf.Floor(seconds / 60).ToString("00");
-			var min = Mathf.Floor(seconds % 60).ToString("00");
+			// For example, 75.25 shows as "01:15:25".
+			var min = Mathf.Floor(seconds / 60).ToString("00");
+			var sec = Mathf.Floor(seconds % 60).ToString("00");
 			var  ms = Mathf.Floor((seconds * 100.0f) % 100.0f).ToString("00");
 		
-			timerText.text = sec + ":" + min + ":" + ms;
+			timerText.text = min + ":" + sec + ":" + ms;
 
 			dropText.text = drops.ToString();
 		}

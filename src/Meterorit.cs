@@ -17,14 +17,14 @@ public class Meterorit : MonoBehaviour {
     [SerializeField]
     protected ParticleSystem Ps;
 
-    Vector3 meteorLocalRotation, meteorLocalPosition, craterLocalScale;
+    Vector3 meteorLocalRotation, meteorStartPosition, craterLocalScale;
     float time;
 
     Vector3 meteorMovementVector;
 
     // Use this for initialization
     void Start () {
-        meteorLocalPosition = meteor.transform.position;
+        meteorStartPosition = meteor.transform.position;
         craterLocalScale = crater.transform.localScale;
         // Full crater depth is fixed at 100 regardless of the depth set in the scene; Update
         // scales it from 0.2 up to 1 of this.
@@ -41,7 +41,7 @@ public class Meterorit : MonoBehaviour {
 
     public void Restart()
     {
-        meteor.transform.position = meteorLocalPosition;
+        meteor.transform.position = meteorStartPosition;
 
         craterLocalScale.z = 0;
         crater.transform.localScale = craterLocalScale;

@@ -28,11 +28,11 @@ public class Mirage : MonoBehaviour {
         time = 0;
 
         // Restart writes full opacity (1) to every material.
-        float shader_val = 1;
+        float transparency = 1;
 
         foreach (HexCell cell in targetCells)
         {
-            cell.GetComponent<Renderer>().material.SetFloat("_Transparency", shader_val);
+            cell.GetComponent<Renderer>().material.SetFloat("_Transparency", transparency);
         }
         foreach (GameObject obj in mirageObjects)
         {
@@ -41,7 +41,7 @@ public class Mirage : MonoBehaviour {
             {
                 foreach (Material m in child.materials)
                 {
-                    m.SetFloat("_Transparency", shader_val);
+                    m.SetFloat("_Transparency", transparency);
                 }
             }
         }
@@ -54,13 +54,13 @@ public class Mirage : MonoBehaviour {
 
         // Opacity stays at 1 until FadeTimeOffset has passed, then falls linearly to 0 over
         // FadeTime, with ±0.01 jitter. Example: FadeTime 1, offset 0.5, time 1.0 gives about 0.5.
-        float shader_val = Mathf.Clamp((FadeTime - time + FadeTimeOffset) / FadeTime + Random.Range(-1f, 1f)*0.01f, 0, 1);
+        float transparency = Mathf.Clamp((FadeTime - time + FadeTimeOffset) / FadeTime + Random.Range(-1f, 1f)*0.01f, 0, 1);
 
         foreach (HexCell cell in targetCells)
         {
             foreach (Material m in cell.GetComponent<Renderer>().materials)
             {
-                m.SetFloat("_Transparency", shader_val);
+                m.SetFloat("_Transparency", transparency);
             }
         }
 
@@ -73,7 +73,7 @@ public class Mirage : MonoBehaviour {
                 {
                     foreach (Material m in child.materials)
                     {
-                        m.SetFloat("_Transparency", shader_val);
+                        m.SetFloat("_Transparency", transparency);
                     }
                 }
 

@@ -9,7 +9,7 @@ public class MoveForward : MonoBehaviour
     private Gameplay gameplay;
 
     protected Vector3 startPosition;
-    protected Vector3 snapshot_localPosition;
+    protected Vector3 snapshotPosition;
      
     void Start()
     {
@@ -23,12 +23,12 @@ public class MoveForward : MonoBehaviour
 
     public void Revive()
     {
-        transform.position = snapshot_localPosition;
+        transform.position = snapshotPosition;
     }
 
     public void Snapshot()
     {
-        snapshot_localPosition = transform.position;
+        snapshotPosition = transform.position;
     }
 
     // Update is called once per frame
