@@ -422,7 +422,6 @@ public class Character : MonoBehaviour
 				{
 					foxSounds.Jump();
 			        LevelGameManager.GetInstance().GCJump();
-			        ShiftGravityCell sjc = currentCell.GetComponent<ShiftGravityCell>();
 					isSlowJump = true;
 					isShifJump = true;
 					isJumping = true;

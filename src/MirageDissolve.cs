@@ -61,9 +61,6 @@ public class MirageDissolve : MonoBehaviour
 
 
 
-        float u3 = 0;
-        float v3 = 0;
-
         // Unwelds the mesh: vertex i is corner i of the triangle list, so triangles can move
         // independently. All UVs are set to (0,0).
         for (i = 0; i < sourceIndices.Length; i++)
@@ -72,7 +69,7 @@ public class MirageDissolve : MonoBehaviour
             newVertices.Add(sourceVerts[sourceIndices[i]]);
             massCenter += sourceVerts[sourceIndices[i]];
 
-            newUVs.Add(new Vector2(u3, v3));
+            newUVs.Add(Vector2.zero);
         }
 
         // Average of corners, with shared vertices counted once per triangle; an empty submesh
@@ -138,9 +135,6 @@ public class MirageDissolve : MonoBehaviour
             StopCoroutine(updateCoroutine);
         }
 
-        float u3 = 0;
-        float v3 = 0;
-
         int i;
         newVertices.Clear();
         newUVs.Clear();
@@ -151,7 +145,7 @@ public class MirageDissolve : MonoBehaviour
             newIndices[i] = i;
             newVertices.Add(sourceVerts[sourceIndices[i]]);
 
-            newUVs.Add(new Vector2(u3, v3));
+            newUVs.Add(Vector2.zero);
         }
 
         mesh.SetVertices(newVertices);
