@@ -889,9 +889,7 @@ public class Character : MonoBehaviour
 		int stepX = isJumping ? jumpLength : 1;
 		if (isInMovementJump || isInTeleport)
 			return nextCellPoint;
-		FlatHexPoint targetPoint = currentCellPoint.MoveBy(currentDirection * stepX);
-		
-		return targetPoint;
+		return currentCellPoint.MoveBy(currentDirection * stepX);
 	}
 
 	public Vector3 GetNextCellPosition()

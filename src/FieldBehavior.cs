@@ -57,16 +57,9 @@ public class FieldBehavior : CustomMapBuilder {
 	{
 		var tileGridBuilder = gameObject.GetComponent<FlatHexTileGridBuilder> ();
 
-		WindowedMap<FlatHexPoint> window;
-		float x = tileGridBuilder.CellPrefab.Dimensions.x;
-		float y = tileGridBuilder.CellPrefab.Dimensions.y;
-		Vector2 point = new Vector2(x, y);
-
 		// The window is zero-sized and is returned through object because the generic parameter
 		// shadows the concrete point type.
-		window = (WindowedMap<FlatHexPoint>)(object)new FlatHexMap (point).WithWindow (new Rect (0, 0, 0, 0));
-		
-		return window;
+		return (WindowedMap<FlatHexPoint>)(object)new FlatHexMap (tileGridBuilder.CellPrefab.Dimensions).WithWindow (new Rect (0, 0, 0, 0));
 	}
 	
 	void Start() 
@@ -185,9 +178,7 @@ public class FieldBehavior : CustomMapBuilder {
 		{
 			var block = Grid[point];
 
-			var cell = block.gameObject.GetComponent<HexCell>();
-
-			return cell;
+			return block.gameObject.GetComponent<HexCell>();
 		} 
 	}
 }
